@@ -1,0 +1,42 @@
+using UnityEngine;
+#pragma warning disable 1591
+
+public class C_Timer : MonoBehaviour {
+	public float m_BarDivider;
+	public int	m_Warning;
+	
+	public static C_Timer m_Instance {
+		get;
+		private set;
+	}
+	private void Awake()					{ m_Instance		= this; }
+	
+	// Use this for initialization
+	void Start () {
+		Reset();
+	}
+	
+	void Reset() {
+		m_Warning	= 0;
+		float totalbars	= 10.0f;
+		if( C_Persist.m_Instance != null ) {
+			totalbars		= C_Persist.m_Instance.m_NumBars;
+		}
+		// 16 over the bar count, halved: with 10 bars the divider is 0.8, so bar 10 gives a width
+		// of 8.
+		m_BarDivider	=  16.0f / totalbars;
+		m_BarDivider    /= 2;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		float scoremul	= C_AudioManager.m_Instance.m_Bar;
+		scoremul	*= m_BarDivider;
+		
+		// Unlike Reset, Update needs C_Persist to exist. In free play the bar is left at its
+		// current scale.
+		if( ! C_Persist.m_Instance.m_FreePlay ) {
+			transform.localScale  = new Vector3( scoremul, 0.37f, 1.0f );
+		}
+	}
+}

@@ -107,10 +107,10 @@ public class C_Player:MonoBehaviour {
 	}
 	
 	public void AddScore( int adder ) {
-		C_ScorePanel2.m_Instance.SetScore( m_Score );
 		// One call can add at most 10 to the score and the note gain.
 		if( adder > 10 )	adder = 10;
 		m_Score		+= adder;
+		C_ScorePanel2.m_Instance.SetScore( m_Score );
 		m_NoteGain	+= adder;
 		// With m_NoteGainLevel 2, a note is added once the gain passes 18, and 20 is taken off, so
 		// 19 becomes -1.

@@ -108,6 +108,9 @@ public class C_SaveLoad : MonoBehaviour{
 		}
 		m_MySaveData.m_Mouseoption = PlayerPrefs.GetInt( "MouseOption" );
 		
+		m_MySaveData.m_NumTotalNotes		= PlayerPrefs.GetInt( "TotalNotes" );
+		m_MySaveData.m_NumTotalMaxChains	= PlayerPrefs.GetInt( "TotalMaxChains" );
+		
 		if( _pDataHolder == null ) {
 			return;
 		}

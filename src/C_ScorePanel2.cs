@@ -27,7 +27,7 @@ public class C_ScorePanel2 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.localScale	= new Vector3( m_IdealSize, m_IdealSize, 1.0f );
+		transform.localScale	= new Vector3( m_FontSize, m_FontSize, 1.0f );
 		if( m_FontSize > m_IdealSize ) {
 			m_FontSize	-= 0.3f * Time.deltaTime;
 			if( m_FontSize < m_IdealSize ) {

@@ -247,7 +247,6 @@ public class C_JobTests
 		C_Chain chain = play.Chain(play.Atom(0, 2, 2), play.Atom(0, 4, 2));
 		play.Run("frames 1");
 		Assert.Equal(1, chain.m_Banging);
-		play.Run("tap PanelManager/Options/MouseToggle");
 	}
 
 	[Fact]

@@ -130,11 +130,14 @@ public static class C_Scenes
 		for(int i = 0; i < 9; i++)
 		{
 			GameObject button = Make("Button-Play" + i, play, typeof(Renderer), typeof(UIButton), typeof(C_LevelButton));
+			// Off until C_Persist.ShowScores enables what is open, once the fade-in is done.
+			button.GetComponent<UIButton>().controlIsEnabled = false;
 			button.GetComponent<C_LevelButton>().m_Level = i;
 			Make("text", button, typeof(SpriteText));
 			Make("locked", button, typeof(SpriteText));
 			Make("name", button, typeof(SpriteText));
 			GameObject freePlay = Make("freeplay", button, typeof(Renderer), typeof(UIButton), typeof(C_LevelButton));
+			freePlay.GetComponent<UIButton>().controlIsEnabled = false;
 			freePlay.GetComponent<C_LevelButton>().m_Level = i;
 			freePlay.GetComponent<C_LevelButton>().m_FreePlay = true;
 			Make("text", freePlay, typeof(Renderer), typeof(SpriteText)).GetComponent<SpriteText>().Text = "Free play";
@@ -144,6 +147,7 @@ public static class C_Scenes
 		options.GetComponent<C_Options>().m_pMyToggle.scriptWithMethodToInvoke = options.GetComponent<C_Options>();
 		options.GetComponent<C_Options>().m_pMyToggle.methodToInvoke = "ToggleMouse";
 		GameObject buy = Button("Button-Buy", null, null, "BuyMe").gameObject;
+		buy.GetComponent<UIButton>().controlIsEnabled = false;
 		Make("text", buy, typeof(Renderer), typeof(SpriteText)).GetComponent<SpriteText>().Text = "Buy";
 		buy.GetComponent<UIButton>().scriptWithMethodToInvoke = Make("buy", buy, typeof(C_BuyButton)).GetComponent<C_BuyButton>();
 		Make("P_SteamWarning", null, typeof(SpriteText), typeof(C_SteamWarning));
@@ -159,6 +163,7 @@ public static class C_Scenes
 		camera.AddComponent<C_ScreenFX>();
 		foreach(Type effect in m_ImageEffects)
 			((ImageEffectBase)camera.AddComponent(effect)).shader = Shader.Find(effect.Name);
+		camera.GetComponent<C_Frost>().noiseMap = new Texture { name = "noise" };
 		GameObject backCamera = Camera("P_BackCamera");
 		backCamera.AddComponent<NoiseEffect>();
 		C_ScreenFX2 screenFX2 = backCamera.AddComponent<C_ScreenFX2>();

@@ -96,10 +96,14 @@ public class C_SaveLoad : MonoBehaviour{
 	}
 	
 	public void LoadData() {
+		// SaveData writes every key together, so with no Locked0 nothing was saved yet and the
+		// defaults that C_Persist.Start set stay.
+		if( !PlayerPrefs.HasKey( "Locked0" ) ) {
+			return;
+		}
 		string varname;
 		for( int i=0; i<10; i++ ) {
 			varname		= "PlayerName" + i;
-			// PlayerPrefs returns 0 or an empty string for keys never saved.
 			m_MySaveData.m_Names[ i ] = PlayerPrefs.GetString( varname );
 			varname		= "LevelScore" + i;
 			m_MySaveData.m_Scores[ i ] = PlayerPrefs.GetInt( varname );

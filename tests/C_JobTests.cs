@@ -13,7 +13,6 @@ public class C_JobTests
 	public void StartAndMenu()
 	{
 		using C_Play play = new C_Play();
-		PlayerPrefs.SetString("PlayerName0", "ANNA");
 		play.Run("frames 1");
 		Assert.Equal(-4, Persist.m_GameState);
 		Assert.True(C_Fade.m_Instance.m_Color.a > 0.99f);
@@ -22,12 +21,13 @@ public class C_JobTests
 		Assert.Equal(0, C_Fade.m_Instance.m_Color.a);
 		Assert.Contains("Button-Play0/text: Stage 1\n", menu);
 		Assert.Contains("Button-Play0/locked: 0/1 Notes\n", menu);
-		Assert.Contains("Button-Play0/name: ANNA\n", menu);
-		menu = play.Run("key 1 m\nframes 1\nkey l\nframes 1\nlook");
+		Assert.Contains("Button-Play0/name: None\n", menu);
+		Assert.Contains("Button-Play0 [on]", menu);
 		Assert.Contains("Button-Play1/locked: Locked - clear previous stage\n", menu);
 		Assert.Contains("Button-Play2/locked: Locked\n", menu);
 		Assert.Contains("Button-Play1 [off]", menu);
-		Assert.DoesNotContain("Button-Play0/freeplay", menu);
+		Assert.Contains("Button-Play8/locked: Locked\n", menu);
+		Assert.DoesNotContain("freeplay", menu);
 		Assert.True(GameObject.Find("P_Decoration").GetComponent<C_Decoration>().m_Rot.z > 0);
 		Assert.True(GameObject.Find("P_Title").renderer.material.m_Values.ContainsKey("_TintColor"));
 	}
@@ -35,8 +35,8 @@ public class C_JobTests
 	[Fact]
 	public void PlayAStage()
 	{
-		using C_Play play = C_Play.Menu();
-		play.Run("key 1 m\nframes 1\nkey l\nframes 1");
+		using C_Play play = new C_Play();
+		Assert.Contains("Button-Play3 is off", play.Run("frames 10\ntap PanelManager/Play/Button-Play3\nframes 150"));
 		Assert.Contains("Button-Play1 is off", play.Run("tap PanelManager/Play/Button-Play1\nframes 100"));
 		Assert.Equal(-1, Persist.m_GameState);
 		string output = play.Run("tap PanelManager/Play/Button-Play0");
@@ -50,7 +50,8 @@ public class C_JobTests
 	[Fact]
 	public void FreePlay()
 	{
-		using C_Play play = C_Play.Game("Button-Play2/freeplay");
+		using C_Play play = C_Play.Menu();
+		C_Play.Game("Button-Play2/freeplay", play.Unlocked());
 		Assert.True(Persist.m_FreePlay);
 		Assert.Equal(1, play.Count("P_Emote Infnite Mode"));
 		Vector3 bar = C_Timer.m_Instance.transform.localScale;
@@ -218,7 +219,8 @@ public class C_JobTests
 	[Fact]
 	public void Pause()
 	{
-		using C_Play play = C_Play.Game("Button-Play3");
+		using C_Play play = C_Play.Menu();
+		C_Play.Game("Button-Play3", play.Unlocked());
 		Assert.Contains("PausePanel/Resume [on]", play.Run("key escape\nframes 1\nlook"));
 		Assert.Equal(0.0001f, Time.timeScale);
 		Assert.Equal(0, Audio.m_ASMetronome.volume);
@@ -391,5 +393,6 @@ public class C_JobTests
 		Assert.Equal(new[] { "C_Emboss", "C_NightVision", "C_EdgeDetect", "C_Dream", "C_ScreenWaves", "C_ThermalVision",
 			"C_Wiggle", "C_SobelEdge", "C_Frost", "C_Invert", "C_Pixelated" }, drawn);
 		Assert.Equal(15f, Shader.m_Globals["pixWidth"]);
+		Assert.Same(GameObject.Find("P_Camera").GetComponent<C_Frost>().noiseMap, Assert.IsType<Texture>(Shader.m_Globals["_NoiseMap"]));
 	}
 }

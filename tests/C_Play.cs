@@ -46,6 +46,13 @@ public class C_Play : IDisposable
 		return play;
 	}
 
+	/// <summary>Opens every stage with the debug key u.</summary>
+	public C_Play Unlocked()
+	{
+		Run("key 1 m\nframes 1\nkey u\nframes 1");
+		return this;
+	}
+
 	public GameObject Atom(int type, float x, float y)
 	{
 		C_AtomManager.m_Instance.AddAtom(type, new Vector3(x, y, 1), Vector3.zero);

@@ -167,7 +167,6 @@ public static class C_Scenes
 		GameObject backCamera = Camera("P_BackCamera");
 		backCamera.AddComponent<NoiseEffect>();
 		C_ScreenFX2 screenFX2 = backCamera.AddComponent<C_ScreenFX2>();
-		screenFX2.m_pCamera = backCamera.camera;
 		screenFX2.m_RenderTexture1 = new RenderTexture(Screen.width, Screen.height, 24);
 		GameObject backRender = Make("P_BackRender", null, typeof(MeshFilter), typeof(Renderer));
 		backRender.renderer.materials = new Material[] { new Material(), new Material() };

@@ -392,14 +392,14 @@ public class C_AudioManager : MonoBehaviour {
 		
 		// A beat fires on the first fixed step within m_CatchMargin samples of the loop end. For
 		// example, with a 44100-sample clip and margin 5000, position 40000 gives catchup 4100
-		// samples and a Ticker delay of 1/4100 seconds.
+		// samples and a Ticker delay of 4100/44100 seconds.
 		if(m_MS > m_SampleLength-m_CatchMargin) {
 			
 			m_MSCatch = m_MS;
 			if(m_HasLooped == 0) {
 				
 				index = (m_SampleLength-m_MS);
-				index = 1.0f/(index);
+				index = index/m_MetronomeClip.frequency;
 				catchup = (uint)(m_SampleLength-m_MS);
 				if(!m_Frozen) {
 					m_Beat++; 	

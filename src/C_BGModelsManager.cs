@@ -37,6 +37,7 @@ public class C_BGModelsManager : MonoBehaviour {
 			if(M.m_Killme) {
 				Destroy(m_BGModelList[c]);
 				m_BGModelList.RemoveAt(c);
+				c--;
 			}
 		}
 	}

@@ -34,8 +34,7 @@ public class C_ComplexityText : MonoBehaviour
 			n = C_Persist.m_Instance.ReturnLevel().m_LevelName;
 		}
 		
-		// C_Persist must exist by now, since this line reads it without a check.
-		if(C_Persist.m_Instance.m_FreePlay) {
+		if(C_Persist.m_Instance != null && C_Persist.m_Instance.m_FreePlay) {
 			C_TextEmoteManager.m_Instance.AddEmote(new Vector3(7.5f,5.8f, -0.2f),n, 3.0f);
 			C_TextEmoteManager.m_Instance.AddEmote(new Vector3(7.5f,4.2f, -0.2f),"Infnite Mode", 1.0f);
 		}else {

@@ -261,13 +261,17 @@ public class C_Persist : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only sets flags to true. A false result leaves the flag as it was.
+	/// Clears every flag first, so achievements cleared by ResetAchievements can be earned again.
 	/// </summary>
 	private void ReadAchievements()
 	{
 		if(m_HaveSteam == false)
 			return;
 			
+		for(int i = 0;i < m_NumAchievements;i++)
+		{
+			m_AchievementDone[i] = false;
+		}
 		bool achieved = false;
 		
 		
@@ -428,7 +432,7 @@ public class C_Persist : MonoBehaviour
 	void Update () 
 	{
 		
-		if(Input.GetKeyDown("1")&&Input.GetKeyDown("m"))
+		if((Input.GetKeyDown("1")&&Input.GetKey("m")) || (Input.GetKey("1")&&Input.GetKeyDown("m")))
 		{
 			m_ShowDebug = !m_ShowDebug;
 		}

@@ -26,10 +26,10 @@ public class C_ScreenFX : MonoBehaviour {
 			if( m_NoiseAmount < 5.0f ) {
 				m_NoiseAmount	-= 2.0f * Time.deltaTime;
 			}
-			gameObject.GetComponent< NoiseEffect >().grainIntensityMax	= m_NoiseAmount;
 			if( m_NoiseAmount < 0.0f ) {
 				m_NoiseAmount	= 0.0f;
 			}
+			gameObject.GetComponent< NoiseEffect >().grainIntensityMax	= m_NoiseAmount;
 		}
 	}
 }

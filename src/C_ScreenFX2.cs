@@ -22,8 +22,9 @@ public class C_ScreenFX2 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		// SetBackPlane writes this plane's mesh, so the plane must be found first.
+		// SetBackPlane reads the camera and writes this plane's mesh, so both must be set first.
 		m_pRenderPlane  = GameObject.Find( "P_BackRender" );
+		m_pCamera		= camera;
 
 		m_PlaneDist		= 10;
 		SetBackPlane( 0.0f, 0.0f );
@@ -31,7 +32,6 @@ public class C_ScreenFX2 : MonoBehaviour {
 		m_NoiseAmount	= 0.0f;
 		
 		
-		m_pCamera		= camera;
 		m_pCamera.targetTexture = m_RenderTexture1;
 	}
 	
@@ -98,10 +98,10 @@ public class C_ScreenFX2 : MonoBehaviour {
 		if( m_NoiseAmount > 0.0f ) {
 			// Unlike C_ScreenFX there is no hold level; any amount drains at 2 per second.
 			m_NoiseAmount	-= 2.0f * Time.deltaTime;
-			gameObject.GetComponent< NoiseEffect >().grainIntensityMax	= m_NoiseAmount;
 			if( m_NoiseAmount < 0.0f ) {
 				m_NoiseAmount	= 0.0f;
 			}
+			gameObject.GetComponent< NoiseEffect >().grainIntensityMax	= m_NoiseAmount;
 		}
 	}
 }

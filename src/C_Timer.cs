@@ -33,9 +33,9 @@ public class C_Timer : MonoBehaviour {
 		float scoremul	= C_AudioManager.m_Instance.m_Bar;
 		scoremul	*= m_BarDivider;
 		
-		// Unlike Reset, Update needs C_Persist to exist. In free play the bar is left at its
-		// current scale.
-		if( ! C_Persist.m_Instance.m_FreePlay ) {
+		// Like Reset, Update runs without C_Persist. In free play the bar is left at its current
+		// scale.
+		if( C_Persist.m_Instance == null || ! C_Persist.m_Instance.m_FreePlay ) {
 			transform.localScale  = new Vector3( scoremul, 0.37f, 1.0f );
 		}
 	}

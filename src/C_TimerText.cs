@@ -28,7 +28,9 @@ public class C_TimerText : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		SetText( C_AudioManager.m_Instance.m_Bar );
+		if( GetComponent< TextMesh >().text != C_AudioManager.m_Instance.m_Bar.ToString() ) {
+			SetText( C_AudioManager.m_Instance.m_Bar );
+		}
 		transform.localScale	= new Vector3( m_FontSize, m_FontSize, 1.0f );
 		if( m_FontSize > 0.1f ) {
 			m_FontSize		-= 0.3f * Time.deltaTime;

@@ -336,7 +336,7 @@ public class C_AudioManager : MonoBehaviour {
 	void PlayPad(uint delay) {
 		// The integer Random.Range excludes its upper bound, so this picks ambient channel 9, 10
 		// or 11.
-		int which = (int)Random.Range(9,12);
+		int which = Random.Range(9,12);
 		m_AudioChannels[which].Play(delay);		
 	}
 	
@@ -364,7 +364,7 @@ public class C_AudioManager : MonoBehaviour {
 	/// </summary>
 	void CheckQuantized(uint catchup) {
 		for(int q = 0; q < m_Quantized.Count; q++) {
-			m_CoreAudio[(int)m_Quantized[q]].Play(catchup);
+			m_CoreAudio[m_Quantized[q]].Play(catchup);
 		}
 		m_Quantized.Clear();
 	}

@@ -154,7 +154,7 @@ public class C_Player:MonoBehaviour {
 			}
 		}
 		
-		Vector3 epos = new Vector3( (float)bar, (float)track, 1.0f );
+		Vector3 epos = new Vector3( bar, track, 1.0f );
 		
 		C_ParticleManager.m_Instance.AddFx( epos, 4 );
 		C_ParticleManager.m_Instance.AddFx( epos, 4 );
@@ -167,7 +167,7 @@ public class C_Player:MonoBehaviour {
 		GameObject goPlacer	= GameObject.Find( "P_NotePlacer" ).gameObject;
 		C_ParticleManager.m_Instance.AddFx( goPlacer.transform.position, 6 );
 
-		Vector3 apos = new Vector3( (float)bar, (float)track, 1.0f );
+		Vector3 apos = new Vector3( bar, track, 1.0f );
 		C_AtomManager.m_Instance.AddAtom( 8, apos, Vector3.zero );
 	}
 	

@@ -452,13 +452,11 @@ public class C_AudioManager : MonoBehaviour {
 				Invoke("Ticker",index);
 				
 				//chain sfx
-				bool AreBanging = false;
 				// Every exploding chain replays core sound 0, pitched up by half its multiplier:
 				// multiplier 3 gives pitch 2.5.
 				for(int c = 0; c < C_Player.m_Instance.m_NumChains; c++) {
 					
 					if(C_Player.m_Instance.m_C_Chains[c].m_Banging > -1) {
-						AreBanging = true;
 						float multiplier = C_Player.m_Instance.m_C_Chains[c].m_Multiplier;
 						multiplier /= 2;
 						m_CoreAudio[0].SetPitch(1+multiplier);

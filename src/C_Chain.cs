@@ -119,8 +119,7 @@ public class C_Chain : MonoBehaviour {
 		}
 		
 		
-		GameObject[] TempChain = null;
-		TempChain = new GameObject[m_MaxChainLength];
+		GameObject[] TempChain = new GameObject[m_MaxChainLength];
 
 		
 		for(int c = 0; c < m_MaxChainLength; c++) {

@@ -24,12 +24,9 @@ public class C_ComplexityText : MonoBehaviour
 	void Start () { 
 		m_FontSize=m_IdealSize;
 		
-		int levelpassed = 0;
-		int targetscore = 100;
 		string n = "default";
 		
 		if(C_Persist.m_Instance != null) {
-			levelpassed =  C_Persist.m_Instance.m_LevelChosen;
 			m_NoteTarget = C_Persist.m_Instance.ReturnLevel().m_TargetScore;
 			n = C_Persist.m_Instance.ReturnLevel().m_LevelName;
 		}

@@ -633,12 +633,8 @@ public class C_Persist : MonoBehaviour
 			}
 		}
 		
-		int target;
-		
 		for(int i = 0;i < numLevels;i++)
 		{
-			target = m_LevelDescs[i].GetComponent<C_LevelDesc>().m_TargetScore;
-			
 			path = "/PanelManager/Play/Button-Play"+i+"/locked";
 			myObject = GameObject.Find(path);
 			if(myObject!=null)

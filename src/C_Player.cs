@@ -189,8 +189,7 @@ public class C_Player:MonoBehaviour {
 			lastcolor	= m_C_Chains[ m_CurrentChain ].m_Chain[ m_C_Chains[ m_CurrentChain ].m_CurrChainLength - 1 ].GetComponent< C_Atom >().m_ColorType;
 		}
 		
-		int atomcolor	= -1;
-		atomcolor		= c_Atom.m_ColorType;
+		int atomcolor	= c_Atom.m_ColorType;
 		Vector3 epos	= c_Atom.transform.position;	// Effect position
 		epos.z			-=	0.1f;
 		if( atomcolor == lastcolor || lastcolor == 3 || atomcolor == 3 ) {

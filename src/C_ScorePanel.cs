@@ -21,8 +21,7 @@ public class C_ScorePanel : MonoBehaviour {
 		
 		GameObject goScoreBar	= GameObject.Find( "P_ScoreBar" );
 		Vector3 barpos	= goScoreBar.transform.position;
-		goScoreBar		= GameObject.Find( "P_Camera" );
-		Camera cam		= goScoreBar.camera;
+		Camera cam		= GameObject.Find( "P_Camera" ).camera;
 		transform.position  = cam.WorldToViewportPoint( barpos );
 	}
 	

@@ -73,8 +73,8 @@ public class C_AudioManager : MonoBehaviour {
 		
 		// The level chosen in C_Persist supplies the ambient clip set in place of m_AudioSet's,
 		// and its tempo then replaces the set's m_NormalTempo.
-		GameObject achild = C_Persist.m_Instance.ReturnLevel().m_AudioSet;	
-		AS = achild.GetComponent<C_AudioSet>();
+		GameObject levelAudioSet = C_Persist.m_Instance.ReturnLevel().m_AudioSet;	
+		AS = levelAudioSet.GetComponent<C_AudioSet>();
 		
 		m_NormalTempo = AS.m_NormalTempo;
 		m_NormalTempo = C_Persist.m_Instance.ReturnLevel().m_Tempo;
@@ -382,7 +382,7 @@ public class C_AudioManager : MonoBehaviour {
 		
 		uint catchup = 0;
 		
-		float index = 0;
+		float tickerDelay = 0;
 		
 		// m_HasLooped allows one beat per loop: it is set when the end window is entered and
 		// cleared once the position has wrapped into the first m_CatchMargin samples.
@@ -398,8 +398,8 @@ public class C_AudioManager : MonoBehaviour {
 			m_MSCatch = m_MS;
 			if(m_HasLooped == 0) {
 				
-				index = (m_SampleLength-m_MS);
-				index = index/m_MetronomeClip.frequency;
+				tickerDelay = (m_SampleLength-m_MS);
+				tickerDelay = tickerDelay/m_MetronomeClip.frequency;
 				catchup = (uint)(m_SampleLength-m_MS);
 				if(!m_Frozen) {
 					m_Beat++; 	
@@ -449,7 +449,7 @@ public class C_AudioManager : MonoBehaviour {
 				}
 				m_HasLooped = 1;
 
-				Invoke("Ticker",index);
+				Invoke("Ticker",tickerDelay);
 				
 				//chain sfx
 				// Every exploding chain replays core sound 0, pitched up by half its multiplier:

@@ -24,18 +24,18 @@ public class C_ComplexityText : MonoBehaviour
 	void Start () { 
 		m_FontSize=m_IdealSize;
 		
-		string n = "default";
+		string levname = "default";
 		
 		if(C_Persist.m_Instance != null) {
 			m_NoteTarget = C_Persist.m_Instance.ReturnLevel().m_TargetScore;
-			n = C_Persist.m_Instance.ReturnLevel().m_LevelName;
+			levname = C_Persist.m_Instance.ReturnLevel().m_LevelName;
 		}
 		
 		if(C_Persist.m_Instance != null && C_Persist.m_Instance.m_FreePlay) {
-			C_TextEmoteManager.m_Instance.AddEmote(new Vector3(7.5f,5.8f, -0.2f),n, 3.0f);
+			C_TextEmoteManager.m_Instance.AddEmote(new Vector3(7.5f,5.8f, -0.2f),levname, 3.0f);
 			C_TextEmoteManager.m_Instance.AddEmote(new Vector3(7.5f,4.2f, -0.2f),"Infnite Mode", 1.0f);
 		}else {
-			C_TextEmoteManager.m_Instance.AddEmote(new Vector3(7.5f,5.8f, -0.2f),n, 3.0f);
+			C_TextEmoteManager.m_Instance.AddEmote(new Vector3(7.5f,5.8f, -0.2f),levname, 3.0f);
 			// The spaces leave room for the target number, which the next emote draws at the same
 			// position.
 			C_TextEmoteManager.m_Instance.AddEmote(new Vector3(7.5f,4.2f, -0.2f),"Place               Notes ", 1.0f);

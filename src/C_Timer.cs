@@ -30,13 +30,13 @@ public class C_Timer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float scoremul	= C_AudioManager.m_Instance.m_Bar;
-		scoremul	*= m_BarDivider;
+		float barwidth	= C_AudioManager.m_Instance.m_Bar;
+		barwidth	*= m_BarDivider;
 		
 		// Like Reset, Update runs without C_Persist. In free play the bar is left at its current
 		// scale.
 		if( C_Persist.m_Instance == null || ! C_Persist.m_Instance.m_FreePlay ) {
-			transform.localScale  = new Vector3( scoremul, 0.37f, 1.0f );
+			transform.localScale  = new Vector3( barwidth, 0.37f, 1.0f );
 		}
 	}
 }

@@ -19,17 +19,17 @@ public class C_Title : MonoBehaviour {
 		
 		// Halving keeps each channel between -0.5 and 0.5. The cycles last about 63, 31 and 13
 		// seconds, so the tint rarely repeats.
-		float sgod 		 = Time.realtimeSinceStartup;
-		sgod	/= 10.0f;
-		m_R		 = Mathf.Sin( sgod );
+		float phase 		 = Time.realtimeSinceStartup;
+		phase	/= 10.0f;
+		m_R		 = Mathf.Sin( phase );
 		m_R		/= 2.0f;
-		sgod 		 = Time.realtimeSinceStartup;
-		sgod	/= 5.0f;
-		m_G		 = Mathf.Sin( sgod );
+		phase 		 = Time.realtimeSinceStartup;
+		phase	/= 5.0f;
+		m_G		 = Mathf.Sin( phase );
 		m_G		/= 2.0f;
-		sgod 		 = Time.realtimeSinceStartup;
-		sgod	/= 2.0f;
-		m_B		 = Mathf.Sin( sgod );
+		phase 		 = Time.realtimeSinceStartup;
+		phase	/= 2.0f;
+		m_B		 = Mathf.Sin( phase );
 		m_B		/= 2.0f;
 		
 		m_Color.r = m_R;
@@ -37,9 +37,9 @@ public class C_Title : MonoBehaviour {
 		m_Color.b = m_B;
 		m_Color.a = 1.0f;
 		renderer.material.SetColor( "_TintColor", m_Color );
-		sgod	 = Time.realtimeSinceStartup;
+		phase	 = Time.realtimeSinceStartup;
 		// The texture scrolls 1/500 per second and wraps every 500 seconds.
-		sgod	/= 500.0f;
-		renderer.material.SetTextureOffset( "_MainTex", new Vector2( sgod, 0.0f ) );
+		phase	/= 500.0f;
+		renderer.material.SetTextureOffset( "_MainTex", new Vector2( phase, 0.0f ) );
 	}
 }

@@ -87,8 +87,8 @@ public class C_Typer : MonoBehaviour {
 	}
 	
 	void Update() {
-		GameObject letter			= transform.Find( "name" ).gameObject;
+		GameObject goName			= transform.Find( "name" ).gameObject;
 		
-		letter.GetComponent< SpriteText >().Text  = m_String;
+		goName.GetComponent< SpriteText >().Text  = m_String;
 	}
 }

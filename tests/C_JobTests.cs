@@ -1,4 +1,4 @@
-// One test for each job in JOBS.md, played through host/'s scenes and input lines.
+// One test for each job of the game, played through host/'s scenes and input lines.
 using System.IO;
 using ManagedSteam;
 using UnityEngine;
